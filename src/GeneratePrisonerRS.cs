@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GeneratePrisonerRS : MonoBehaviour
+{
+	public int no_enemies;
+}
