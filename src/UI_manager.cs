@@ -62,10 +62,12 @@ public class UI_manager : MonoBehaviour
 	
 	public void Home(){
 		PlayerPrefs.SetInt("Next",0);
+		Time.timeScale = 1;
 		Application.LoadLevel(0);
 	}
 	
 	public void Restart(){
+		Time.timeScale = 1;
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	
@@ -73,7 +75,7 @@ public class UI_manager : MonoBehaviour
 		AlternateAdCall.CallInterstitialAd("Pause");
 		GUiPanel.SetActive(false);
 		Panel.SetActive(true);
-		// Freezes time-scaled motion until Resume or Ok sets the scale back to 1.
+		// Freezes time-scaled motion until Resume, Ok, Home or Restart sets the scale back to 1.
 		Time.timeScale = 0;
 	}
 	

@@ -50,8 +50,6 @@ public class shooting : MonoBehaviour {
 				bulletvelocity.Normalize();
 				cloneBullet.GetComponent<Rigidbody>().AddForce(bulletvelocity * thrust);
 				StartCoroutine(wait_for_it(cloneBullet));
-				// Only enemy shots reset the counter, so the player fires every frame while the
-				// rifle animation is on.
 				temp = 25;
 			}
 		}
@@ -64,6 +62,7 @@ public class shooting : MonoBehaviour {
 			// Uses the aim ray set in Update this frame, so Update must run before shoot.
 			cloneBullet.GetComponent<Rigidbody>().AddForce(ray.direction * thrust);
 			StartCoroutine(wait_for_it(cloneBullet));
+			temp = 25;
 		}
 	}
 

@@ -175,12 +175,14 @@ public class JobTests
 	{
 		Play("easy", 5);
 		var manager = Get("GameManager");
-		Run("click Canvas Restart", "frames 1");
+		Run("click Canvas Paused", "click Canvas Restart", "frames 1");
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.NotSame(manager, Get("GameManager"));
 		Assert.Equal(5, Get("GameManager").GetComponent<GameManager>().level);
-		Run("click Canvas Home", "frames 1");
+		Assert.Equal(1, Time.timeScale);
+		Run("click Canvas Paused", "click Canvas Home", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(new[] { true, false, false }, Screens());
 	}
 
@@ -304,6 +306,10 @@ public class JobTests
 		Get("Player").GetComponent<Animator>().SetBool("ShootingRifle", true);
 		Run("frames 1");
 		Assert.Equal(500, Bullets().Last().GetComponent<Rigidbody>().velocity.z, 3);
+		Run("frames 24");
+		Assert.Single(Bullets(), b => b.GetComponent<Rigidbody>().velocity.z > 0);
+		Run("frames 1");
+		Assert.Equal(2, Bullets().Count(b => b.GetComponent<Rigidbody>().velocity.z > 0));
 	}
 
 	[Fact]
