@@ -6,7 +6,7 @@ public class UI_manager : MonoBehaviour
 	public GameObject GUiPanel;
 	public GameObject inGame;
 	public GameObject brief;
-	int temp;
+	int lock_no;
 	
 	// Use this for initialization
 	void Start()
@@ -22,35 +22,35 @@ public class UI_manager : MonoBehaviour
 
 	public void Next(){
 		UiManager.BackToSelection =true;
-		temp = GameObject.Find("GameManager").GetComponent<GameManager>().level;
-		temp = temp -1;
+		lock_no = GameObject.Find("GameManager").GetComponent<GameManager>().level;
+		lock_no = lock_no -1;
 		
 		PlayerPrefs.SetInt("SelectLevel",1);
-		print(temp + "lock No");
+		print(lock_no + "lock No");
 		
 		if(PlayerPrefs.GetInt("Modes") == 1){
-			// Keeps the larger of temp and this mode's stored value, so level 5 gives temp 4, and
+			// Keeps the larger of lock_no and this mode's stored value, so level 5 gives lock_no 4, and
 			// with "1" at 6, Locked gets 6.
-			if(temp>PlayerPrefs.GetInt("1")){
+			if(lock_no>PlayerPrefs.GetInt("1")){
 			}else{
-			temp = PlayerPrefs.GetInt("1");
+			lock_no = PlayerPrefs.GetInt("1");
 			}
-			PlayerPrefs.SetInt("Locked",temp);
+			PlayerPrefs.SetInt("Locked",lock_no);
 		}
 		if(PlayerPrefs.GetInt("Modes") == 2){
-			if(temp>PlayerPrefs.GetInt("2")){
+			if(lock_no>PlayerPrefs.GetInt("2")){
 			}else{
-			temp = PlayerPrefs.GetInt("2");
+			lock_no = PlayerPrefs.GetInt("2");
 			}
-			PlayerPrefs.SetInt("Locked2",temp);
+			PlayerPrefs.SetInt("Locked2",lock_no);
 		}
 		// Modes outside 1 to 3 leave every Locked key unchanged.
 		if(PlayerPrefs.GetInt("Modes")== 3){
-			if(temp>PlayerPrefs.GetInt("3")){
+			if(lock_no>PlayerPrefs.GetInt("3")){
 			}else{
-			temp = PlayerPrefs.GetInt("3");
+			lock_no = PlayerPrefs.GetInt("3");
 			}
-			PlayerPrefs.SetInt("Locked3",temp);
+			PlayerPrefs.SetInt("Locked3",lock_no);
 		}
 			
 		

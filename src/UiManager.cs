@@ -13,7 +13,7 @@ public class UiManager : MonoBehaviour
     public GameObject BG;
 
     public GameObject[] btns; 
-    int temp;
+    int next;
     int lock_no;
     int temp2;
     bool ison;
@@ -27,8 +27,8 @@ public class UiManager : MonoBehaviour
     {
         Lock();
         PlayerPrefs.SetInt("Next",0);
-        temp = PlayerPrefs.GetInt("Next");
-        if (temp == 1)
+        next = PlayerPrefs.GetInt("Next");
+        if (next == 1)
         {
 
             scenes[0].SetActive(false);

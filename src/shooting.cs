@@ -11,11 +11,11 @@ public class shooting : MonoBehaviour {
 	public Vector3 rayOrigin;
 	Ray ray;
 	RaycastHit hit;
-	int temp;
+	int cooldown;
 
 	// Use this for initialization
 	void Start () {
-		temp = 25;
+		cooldown = 25;
 	}
 	
 	// Update is called once per frame
@@ -31,9 +31,9 @@ public class shooting : MonoBehaviour {
 		}
 
 		// Cooldown counts frames: 25 frames is about 0.42 s at 60 fps.
-		temp--;
+		cooldown--;
 		// Nothing fires while paused.
-		if (temp <= 0 && Time.timeScale > 0)
+		if (cooldown <= 0 && Time.timeScale > 0)
 		{
 			shoot();
 		}
@@ -50,7 +50,7 @@ public class shooting : MonoBehaviour {
 				bulletvelocity.Normalize();
 				cloneBullet.GetComponent<Rigidbody>().AddForce(bulletvelocity * thrust);
 				StartCoroutine(wait_for_it(cloneBullet));
-				temp = 25;
+				cooldown = 25;
 			}
 		}
 		else if (gameObject.transform.root.tag == "Player" && 
@@ -62,7 +62,7 @@ public class shooting : MonoBehaviour {
 			// Uses the aim ray set in Update this frame, so Update must run before shoot.
 			cloneBullet.GetComponent<Rigidbody>().AddForce(ray.direction * thrust);
 			StartCoroutine(wait_for_it(cloneBullet));
-			temp = 25;
+			cooldown = 25;
 		}
 	}
 
