@@ -40,7 +40,7 @@ public class UnityAdsSample : MonoBehaviour
     {
         // Checks the default placement once per frame and never gives up. Each call to
         // ShowUnityVideo starts its own waiting loop, so two calls can show two ads.
-        while (!Advertisement.isReady(null))
+        while (!Advertisement.isReady())
             yield return null;
 
         Advertisement.Show();

@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
 			Console.WriteLine("Unity Ads: started " + appId);
 		}
 
-		public static bool isReady(string placementId)
+		public static bool isReady(string placementId = null)
 		{
 			return initialized;
 		}
