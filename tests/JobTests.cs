@@ -138,7 +138,7 @@ public class JobTests
 		Assert.Equal(1, Count("Chartboost: interstitial cached"));
 		Run("frames 23");
 		Assert.Equal(0, Count("Chartboost: interstitial shown"));
-		Run("frames 1", "frames 100");
+		Run("frames 101");
 		Assert.Equal(1, Count("Chartboost: interstitial cached"));
 		Assert.Equal(1, Count("Chartboost: interstitial shown"));
 		UiManager.BackToSelection = true;
